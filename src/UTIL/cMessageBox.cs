@@ -61,7 +61,7 @@ namespace BRATEZA.UTIL
     private System.Windows.Forms.DialogResult m_oButton3Type;
     /// <summary>
     /// These caches are static and shared by every instance. m_sUIResourcesLoaded holds the
-    /// upper-cased culture name whose overlay was loaded, or an empty string when none was.
+    /// upper-cased name of the culture under which a resource file was loaded.
     /// </summary>
     internal static SortedList m_oResources;
     internal static ResourceManager m_oResourceManager;
@@ -921,8 +921,10 @@ namespace BRATEZA.UTIL
               }
               else
               {
-                // Initialize sUIResourcesLoaded
-                m_sUIResourcesLoaded = "";
+                // No overlay is read, but the caches are current for this culture, so GetResource
+                // does not reload them until the culture changes
+                m_sUIResourcesLoaded =
+                  System.Threading.Thread.CurrentThread.CurrentUICulture.Name.ToUpper();
               }
             }
             else
