@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -9,7 +10,8 @@ using Xunit;
 namespace BRATEZA.UTIL.Tests
 {
     /// <summary>
-    /// Hands window messages to a control as its window would receive them.
+    /// Hands window messages to a control as its window would receive them, and answers the
+    /// message box that a call opens.
     /// </summary>
     internal static class Ui
     {
@@ -30,6 +32,56 @@ namespace BRATEZA.UTIL.Tests
             {
                 Send(oControl, WM_CHAR, c);
             }
+        }
+
+        /// <summary>
+        /// A key press as the message loop hands it to the form before the focused control.
+        /// </summary>
+        public static void Press(Form oForm, Keys eKey)
+        {
+            Message oMessage = Message.Create(oForm.Handle, WM_KEYDOWN, (IntPtr)eKey, IntPtr.Zero);
+            oForm.PreProcessMessage(ref oMessage);
+        }
+
+        /// <summary>
+        /// Runs oShow, and once its message box is open hands the box to oAnswer, which must
+        /// close it.
+        /// </summary>
+        public static T Answer<T>(Func<T> oShow, Action<CMessageBox> oAnswer)
+        {
+            Timer oTimer = new Timer();
+            oTimer.Interval = 100;
+            oTimer.Tick += delegate
+            {
+                CMessageBox oBox = Application.OpenForms.OfType<CMessageBox>().FirstOrDefault();
+                if (oBox != null && oBox.Visible)
+                {
+                    oTimer.Stop();
+                    oAnswer(oBox);
+                }
+            };
+            oTimer.Start();
+            try
+            {
+                return oShow();
+            }
+            finally
+            {
+                oTimer.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// The box's visible buttons from left to right.
+        /// </summary>
+        public static Button[] Buttons(Form oBox)
+        {
+            return oBox.Controls.OfType<Button>().Where(b => b.Visible).OrderBy(b => b.Left).ToArray();
+        }
+
+        public static void Click(Form oBox, string sText)
+        {
+            Buttons(oBox).Single(b => b.Text == sText).PerformClick();
         }
     }
 }
