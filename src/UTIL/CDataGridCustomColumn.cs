@@ -113,7 +113,8 @@ namespace BRATEZA.UTIL
 
 		/// <summary>
 		/// The cell value is cast to String, so this column must be bound to a string field. The
-		/// hosted control is placed over the cell and given focus.
+		/// hosted control shows it, is placed over the cell and given focus, and Commit writes its
+		/// text back.
 		/// </summary>
 		protected override void Edit(CurrencyManager oSource, int iRowNum,
 			Rectangle oBounds, bool bReadOnly, string sInstantText, bool bCellIsVisible)
@@ -122,6 +123,8 @@ namespace BRATEZA.UTIL
 			if (m_oColumnControl != null)
 			{
 				String sText = (String)GetColumnValueAtRow(oSource, iRowNum);
+				m_oColumnControl.Text = sText;
+				m_bIsEditing = true;
 				m_oColumnControl.Parent = DataGridTableStyle.DataGrid;
 				m_oColumnControl.Bounds = oBounds;
 				m_oColumnControl.Visible = true;
@@ -165,6 +168,15 @@ namespace BRATEZA.UTIL
 			CurrencyManager oSource, int iRowNum)
 		{
 			Paint(g, oBounds, oSource, iRowNum, false);
+		}
+
+		/// <summary>
+		/// Mono's DataGrid paints through this overload, and Mono's base class does not pass it on.
+		/// </summary>
+		protected override void Paint(System.Drawing.Graphics g, System.Drawing.Rectangle oBounds,
+			CurrencyManager oSource, int iRowNum, Brush oBackBrush, Brush oForeBrush, bool bAlignToRight)
+		{
+			Paint(g, oBounds, oSource, iRowNum, bAlignToRight);
 		}
 
 		/// <summary>
