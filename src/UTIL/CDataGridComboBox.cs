@@ -24,7 +24,7 @@ namespace BRATEZA.UTIL
         // ripped from .NET 2.0
         public string GetValueText(int iIndex)
         {
-            if (iIndex < 0 && iIndex >= this.Items.Count)
+            if (iIndex < 0 || iIndex >= this.Items.Count)
             {
                 throw new System.IndexOutOfRangeException("Invalid index.");
             }
@@ -55,7 +55,7 @@ namespace BRATEZA.UTIL
 
         public string GetDisplayText(int iIndex)
         {
-            if (iIndex < 0 && iIndex >= this.Items.Count)
+            if (iIndex < 0 || iIndex >= this.Items.Count)
             {
                 throw new System.IndexOutOfRangeException("Invalid index.");
             }
