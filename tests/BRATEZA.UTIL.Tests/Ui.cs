@@ -18,10 +18,11 @@ namespace BRATEZA.UTIL.Tests
         public const int WM_KEYDOWN = 0x100;
         public const int WM_KEYUP = 0x101;
         public const int WM_CHAR = 0x102;
+        public const int WM_LBUTTONDOWN = 0x201;
 
-        public static void Send(Control oControl, int iMsg, int iWParam)
+        public static void Send(Control oControl, int iMsg, int iWParam, int iLParam = 0)
         {
-            object[] oArgs = { Message.Create(oControl.Handle, iMsg, (IntPtr)iWParam, IntPtr.Zero) };
+            object[] oArgs = { Message.Create(oControl.Handle, iMsg, (IntPtr)iWParam, (IntPtr)iLParam) };
             typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(oControl, oArgs);
         }
@@ -44,16 +45,16 @@ namespace BRATEZA.UTIL.Tests
         }
 
         /// <summary>
-        /// Runs oShow, and once its message box is open hands the box to oAnswer, which must
-        /// close it.
+        /// Runs oShow, and once the modal box it opens is shown hands the box to oAnswer, which
+        /// must close it.
         /// </summary>
-        public static T Answer<T>(Func<T> oShow, Action<CMessageBox> oAnswer)
+        public static T Answer<T>(Func<T> oShow, Action<Form> oAnswer)
         {
             Timer oTimer = new Timer();
             oTimer.Interval = 100;
             oTimer.Tick += delegate
             {
-                CMessageBox oBox = Application.OpenForms.OfType<CMessageBox>().FirstOrDefault();
+                Form oBox = Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.Modal);
                 if (oBox != null && oBox.Visible)
                 {
                     oTimer.Stop();
