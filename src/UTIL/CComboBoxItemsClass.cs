@@ -104,8 +104,8 @@ namespace BRATEZA.UTIL
         }
 
         /// <summary>
-        /// Mirrors operator == with the same per-type rules, so each rule must be changed in both
-        /// places.
+        /// Gives the opposite of operator == by the same per-type rules, so each rule must be
+        /// changed in both places. A parse failure counts as unequal here too.
         /// </summary>
         public static bool operator !=(
             CComboBoxItemsClass oValue1,
@@ -138,7 +138,7 @@ namespace BRATEZA.UTIL
                 catch (System.Exception ex)
                 {
                     CMessageBox.Show(ex.Message);
-                    return false;
+                    return true;
                 }
             }
             else
