@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -70,6 +72,86 @@ namespace BRATEZA.UTIL.Tests
             Ui.Send(oCombo, Ui.WM_KEYUP, (int)Keys.A);
 
             Assert.Equal(new[] { "down" }, oEvents);
+        }
+
+        [Fact]
+        public void ItemShowsItsDisplayObjectInAList()
+        {
+            ComboBox oCombo = new ComboBox();
+            m_oForm.Controls.Add(oCombo);
+            oCombo.Items.Add(new CComboBoxItemsClass("One", 1));
+            oCombo.Items.Add(new CComboBoxItemsClass(null, 2));
+            m_oForm.Show();
+
+            oCombo.SelectedIndex = 0;
+
+            Assert.Equal("One", oCombo.Text);
+            Assert.Equal(typeof(CComboBoxItemsClass).FullName, oCombo.GetItemText(oCombo.Items[1]));
+        }
+
+        [Fact]
+        public void ItemsCompareBySaveObjectByTheLeftOnesType()
+        {
+            // Strings by text, ints by parsed text, anything else by Equals.
+            Assert.True(new CComboBoxItemsClass("a", "5") == new CComboBoxItemsClass("b", 5));
+            Assert.False(new CComboBoxItemsClass("a", "5") != new CComboBoxItemsClass("b", 5));
+            Assert.True(new CComboBoxItemsClass("a", 5) == new CComboBoxItemsClass("b", "5"));
+            Assert.True(new CComboBoxItemsClass("a", 5) != new CComboBoxItemsClass("b", 6));
+            Assert.True(new CComboBoxItemsClass("a", 2.5) == new CComboBoxItemsClass("b", 2.5));
+            Assert.True(new CComboBoxItemsClass("a", 2.5) != new CComboBoxItemsClass("b", "2.5"));
+        }
+
+        [Fact]
+        public void UnparsableRightValueShowsTheErrorAndCountsAsUnequal()
+        {
+            CComboBoxItemsClass oLeft = new CComboBoxItemsClass("a", 5);
+            CComboBoxItemsClass oRight = new CComboBoxItemsClass("b", "x");
+            int iBoxes = 0;
+            Action<Form> oClose = oBox =>
+            {
+                iBoxes++;
+                Ui.Click(oBox, "&OK");
+            };
+
+            Assert.False(Ui.Answer(() => oLeft == oRight, oClose));
+            Assert.True(Ui.Answer(() => oLeft != oRight, oClose));
+            Assert.Equal(2, iBoxes);
+        }
+
+        private int DroppedWidth(VALMEMEXComboBox oCombo)
+        {
+            oCombo.DroppedDown = true;
+            oCombo.DroppedDown = false;
+            return oCombo.DropDownWidth;
+        }
+
+        [Fact]
+        public void DropDownWidensToTheWidestItem()
+        {
+            VALMEMEXComboBox oCombo = new VALMEMEXComboBox();
+            oCombo.Width = 40;
+            m_oForm.Controls.Add(oCombo);
+            oCombo.Items.AddRange(new object[] { "a", "a much longer item text", "b" });
+            m_oForm.Show();
+            int iText;
+            using (Graphics g = oCombo.CreateGraphics())
+            {
+                iText = (int)g.MeasureString("a much longer item text", oCombo.Font).Width;
+            }
+
+            Assert.Equal(iText, DroppedWidth(oCombo));
+
+            // More items than the list shows: room for the scroll bar.
+            oCombo.DropDownWidth = 40;
+            oCombo.MaxDropDownItems = 2;
+            Assert.Equal(iText + SystemInformation.VerticalScrollBarWidth, DroppedWidth(oCombo));
+
+            oCombo.MaximumWidth = 60;
+            Assert.Equal(60, DroppedWidth(oCombo));
+
+            oCombo.DropDownWidth = 40;
+            oCombo.ResizeDropDownList = false;
+            Assert.Equal(40, DroppedWidth(oCombo));
         }
     }
 }
