@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -46,30 +47,57 @@ namespace BRATEZA.UTIL.Tests
 
         /// <summary>
         /// Runs oShow, and once the modal box it opens is shown hands the box to oAnswer, which
-        /// must close it.
+        /// must close it. A failing answer, or a box still open five seconds later, closes the
+        /// box and fails the call instead of leaving it waiting.
         /// </summary>
         public static T Answer<T>(Func<T> oShow, Action<Form> oAnswer)
         {
+            Form oAnswered = null;
+            int iTicks = 0;
+            ExceptionDispatchInfo oFailure = null;
             Timer oTimer = new Timer();
             oTimer.Interval = 100;
             oTimer.Tick += delegate
             {
-                Form oBox = Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.Modal);
-                if (oBox != null && oBox.Visible)
+                Form oBox = Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                if (oBox == null)
                 {
-                    oTimer.Stop();
-                    oAnswer(oBox);
+                    return;
+                }
+                if (oAnswered != oBox)
+                {
+                    oAnswered = oBox;
+                    try
+                    {
+                        oAnswer(oBox);
+                    }
+                    catch (Exception ex)
+                    {
+                        oFailure = ExceptionDispatchInfo.Capture(ex);
+                        oBox.Close();
+                    }
+                }
+                else if (++iTicks == 50)
+                {
+                    oFailure = ExceptionDispatchInfo.Capture(new TimeoutException("The box stayed open."));
+                    oBox.Close();
                 }
             };
             oTimer.Start();
+            T oResult;
             try
             {
-                return oShow();
+                oResult = oShow();
             }
             finally
             {
                 oTimer.Dispose();
             }
+            if (oFailure != null)
+            {
+                oFailure.Throw();
+            }
+            return oResult;
         }
 
         /// <summary>
