@@ -80,7 +80,7 @@ static const tcflag_t s_aParities[] =
     0, PARENB | PARODD, PARENB, PARENB | CMSPAR | PARODD, PARENB | CMSPAR
 };
 
-/* The device does not use these; they are kept for the handle and given back. */
+/* Kept for the handle and given back; ReadFile waits by the read values. */
 static COMMTIMEOUTS s_aTimeouts[MAX_HANDLES];
 
 static int IsHandle(int hFile)
@@ -186,15 +186,32 @@ int SetCommTimeouts(int hFile, COMMTIMEOUTS *pTimeouts)
     return 1;
 }
 
-/* Returns at once with the bytes waiting, none when nothing has come. */
+/*
+ * Waits as Win32 does: a MAXDWORD interval with no total timeout returns at once; else the
+ * total timeout, when set, bounds the wait for a byte, and without one the read waits until a
+ * byte comes. Then it returns the bytes waiting, none when nothing has come.
+ */
 int ReadFile(int hFile, unsigned char *pBuffer, int iBytesToRead, int *pBytesRead,
     OVERLAPPED *pOverlapped)
 {
     struct pollfd oPoll = { hFile, POLLIN, 0 };
+    COMMTIMEOUTS *pTimeouts;
+    int iWait;
     ssize_t iRead;
 
     *pBytesRead = 0;
-    if (poll(&oPoll, 1, 0) < 0)
+    if (!IsHandle(hFile))
+    {
+        return 0;
+    }
+    pTimeouts = &s_aTimeouts[hFile];
+    iWait = pTimeouts->ReadTotalTimeoutMultiplier * iBytesToRead +
+        pTimeouts->ReadTotalTimeoutConstant;
+    if (iWait == 0 && pTimeouts->ReadIntervalTimeout != -1)
+    {
+        iWait = -1;
+    }
+    if (poll(&oPoll, 1, iWait) < 0)
     {
         return 0;
     }

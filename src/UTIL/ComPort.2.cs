@@ -130,7 +130,7 @@ namespace BRATEZA.UTIL
 		private const int SETBREAK = 8;
 		private const int CLRBREAK = 9;
 
-		private const int MAXDWORD = 0xffff;
+		private const int MAXDWORD = unchecked((int) 0xffffffff);
 
 #endregion
 

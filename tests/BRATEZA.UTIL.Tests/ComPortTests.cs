@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace BRATEZA.UTIL.Tests
@@ -63,9 +64,11 @@ namespace BRATEZA.UTIL.Tests
 
                 oPty.Write(Encoding.ASCII.GetBytes("xy"));
                 Stopwatch oWatch = Stopwatch.StartNew();
-                byte[] byRead = oPort.ReadBytes(4);
+                // The port must not wait for bytes that never come: ReadTimeout ends the read.
+                Task<byte[]> oRead = Task.Run(() => oPort.ReadBytes(4));
+                Assert.True(oRead.Wait(5000), "ReadBytes still waits for a byte.");
 
-                Assert.Equal(new byte[] { (byte)'x', (byte)'y', 0, 0 }, byRead);
+                Assert.Equal(new byte[] { (byte)'x', (byte)'y', 0, 0 }, oRead.Result);
                 Assert.InRange(oWatch.ElapsedMilliseconds, 900, 5000);
                 oPort.ClosePort();
             }

@@ -66,7 +66,7 @@ namespace BRATEZA.UTIL.Tests
         }
 
         /// <summary>
-        /// What has arrived from the slave side within two seconds.
+        /// What has arrived from the slave side within two seconds, while the slave side is open.
         /// </summary>
         public byte[] Read(int iCount)
         {
@@ -77,6 +77,10 @@ namespace BRATEZA.UTIL.Tests
             {
                 byte[] byPart = new byte[iCount - iRead];
                 int iPart = (int)read(m_iMaster, byPart, (UIntPtr)byPart.Length);
+                if (iPart <= 0)
+                {
+                    break;
+                }
                 Array.Copy(byPart, 0, byBuffer, iRead, iPart);
                 iRead += iPart;
             }
