@@ -320,13 +320,13 @@ namespace BRATEZA.UTIL
         #region Port Open, Close functions
 		/// <summary>
 		/// Opens an existing device only, with share mode 0 so no other handle can open it. On
-		/// failure Opened is false and nothing else changes. DTR and RTS are raised only after
-		/// timeouts and line settings are applied.
+		/// failure Opened is false. DTR and RTS are raised only after timeouts and line settings are
+		/// applied. A handle still open is closed first.
 		/// </summary>
 		public void OpenPort()
 		{
 			// open the port
-            
+			ClosePort();
 			hCommPortHandle = CreateFile(sPort, 
 				GENERIC_READ | GENERIC_WRITE,
 				0,
@@ -402,6 +402,7 @@ namespace BRATEZA.UTIL
 			if(hCommPortHandle != INVALID_HANDLE_VALUE)
 			{
 				CloseHandle(hCommPortHandle);
+				hCommPortHandle = INVALID_HANDLE_VALUE;
 			}
 			bOpened = false;
 		}

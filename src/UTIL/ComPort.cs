@@ -288,7 +288,8 @@ namespace BRATEZA.UTIL
 		public void OpenPort()
 		{
 			// Opens an existing device for read and write with share mode 0, so no other handle
-			// can hold the port at the same time.
+			// can hold the port at the same time. A handle still open is closed first.
+			ClosePort();
 			hCommPortHandle = CreateFile(sPort, 
 				GENERIC_READ | GENERIC_WRITE,
 				0, 
@@ -366,13 +367,14 @@ namespace BRATEZA.UTIL
 		}	
 
 		/// <summary>
-		/// Opened becomes false whether or not a handle was open.
+		/// Opened becomes false whether or not a handle was open, and the handle is let go.
 		/// </summary>
 		public void ClosePort()
 		{
 			if (hCommPortHandle != INVALID_HANDLE_VALUE )
 			{
 				CloseHandle(hCommPortHandle);
+				hCommPortHandle = INVALID_HANDLE_VALUE;
 			}
 		
 			bOpened = false;

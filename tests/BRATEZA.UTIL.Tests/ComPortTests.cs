@@ -36,6 +36,26 @@ namespace BRATEZA.UTIL.Tests
         }
 
         [Fact]
+        public void ClosedPortLetsGoOfItsHandle()
+        {
+            using (Pty oPty = new Pty())
+            {
+                ComPort oPort = new ComPort(oPty.SlavePath);
+                oPort.OpenPort();
+                oPort.ClosePort();
+
+                // The next port opened gets the handle number that the closed one had.
+                ComPort oNext = new ComPort(oPty.SlavePath);
+                oNext.OpenPort();
+                oPort.ClosePort();
+                oNext.WriteBytes(Encoding.ASCII.GetBytes("ok"));
+
+                Assert.Equal("ok", Encoding.ASCII.GetString(oPty.Read(2)));
+                oNext.ClosePort();
+            }
+        }
+
+        [Fact]
         public void WriteBytesArriveAtTheOtherEnd()
         {
             using (Pty oPty = new Pty())
