@@ -362,7 +362,8 @@ namespace BRATEZA.UTIL
 
 			oCommPortDCB.BaudRate = (int)bvBaudRate;  
 			// Flags are rebuilt from zero, so every flow-control bit read back from the port is
-			// cleared. Only fBinary (0x1) is set, plus fParity (0x2) for odd or even parity.
+			// cleared. fBinary (0x1) is set, plus fParity (0x2) for odd or even parity, and DTR and
+			// RTS control are enabled so that the lines OpenPort raises stay up.
 			oCommPortDCB.flags = 0;
             
 			//Set Binary Mode true
@@ -371,6 +372,10 @@ namespace BRATEZA.UTIL
 			//Enable Parity Checking.
 			if(pvParity > 0)
 				oCommPortDCB.flags += 0x2;
+
+			//Enable DTR and RTS control
+			oCommPortDCB.flags += 0x10;
+			oCommPortDCB.flags += 0x1000;
 
 			oCommPortDCB.Parity = (byte) pvParity;
 			oCommPortDCB.ByteSize = bySize;

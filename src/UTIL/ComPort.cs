@@ -320,7 +320,8 @@ namespace BRATEZA.UTIL
 		/// <summary>
 		/// Reads the current state first so that fields not set here keep the driver's values.
 		/// Flags are rebuilt from zero: binary mode is always on, parity checking is on only when
-		/// parity is not NOPARITY, and every other flag bit is cleared.
+		/// parity is not NOPARITY, DTR and RTS control are enabled so that the lines OpenPort
+		/// raises stay up, and every other flag bit is cleared.
 		/// </summary>
 		private void SetDCBSettings()
 		{
@@ -337,6 +338,8 @@ namespace BRATEZA.UTIL
 			{
 				dcbVals.flags |= 0x00000002;// check parity
 			}
+			dcbVals.flags |= 0x00000010; // fDtrControl DTR_CONTROL_ENABLE
+			dcbVals.flags |= 0x00001000; // fRtsControl RTS_CONTROL_ENABLE
 
 			dcbVals.Parity = (byte) pvParity ;
 
