@@ -153,10 +153,16 @@ namespace BRATEZA.UTIL
 		
             // Per-row colours override the table style colours.
             if (m_oBackColors.Contains(iRowNum))
+			{
+				oBackBrush.Dispose();
 				oBackBrush = new SolidBrush((Color)m_oBackColors[iRowNum]);
+			}
 
 			if (m_oForeColors.Contains(iRowNum))
+			{
+				oForeBrush.Dispose();
 				oForeBrush = new SolidBrush((Color)m_oForeColors[iRowNum]);
+			}
 
 			if (bAlignToRight)
 				oStringFormat.FormatFlags = StringFormatFlags.DirectionRightToLeft;
@@ -179,6 +185,8 @@ namespace BRATEZA.UTIL
 			g.DrawString(sText, this.DataGridTableStyle.DataGrid.Font, oForeBrush, oRect, oStringFormat);
 		
             oStringFormat.Dispose() ;
+			oBackBrush.Dispose();
+			oForeBrush.Dispose();
 		}
 		protected override void SetDataGridInColumn(DataGrid value) 
 		{

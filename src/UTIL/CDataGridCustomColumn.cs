@@ -194,11 +194,13 @@ namespace BRATEZA.UTIL
 
 			if (m_oBackColors.Contains(iRowNum))
 			{
+				oBackBrush.Dispose();
 				oBackBrush = new SolidBrush((Color)m_oBackColors[iRowNum]);
 			}
 
 			if (m_oForeColors.Contains(iRowNum))
 			{
+				oForeBrush.Dispose();
 				oForeBrush = new SolidBrush((Color)m_oForeColors[iRowNum]);
 			}
 
@@ -237,6 +239,8 @@ namespace BRATEZA.UTIL
 			g.DrawString(sValue, DataGridTableStyle.DataGrid.Font, 
 				oForeBrush, oRect, oSFormat);
 			oSFormat.Dispose();
+			oBackBrush.Dispose();
+			oForeBrush.Dispose();
 		}
 
 		/// <summary>
