@@ -64,7 +64,7 @@ namespace BRATEZA.UTIL
 
 				iColToUse = this.FirstVisibleColumn;
 
-				while (iColToUse < this.VisibleColumnCount)
+				while (iColToUse < this.FirstVisibleColumn + this.VisibleColumnCount)
 				{
 					oMethodInfo.Invoke(this, new object[] {iColToUse});
 					iColToUse++;

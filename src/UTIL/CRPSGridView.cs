@@ -85,7 +85,7 @@ namespace BRATEZA.UTIL
 				MethodInfo oResizeColumn = GetBaseType(null).GetMethod("ColAutoResize",
 					BindingFlags.NonPublic | BindingFlags.Instance);
 				i = FirstVisibleColumn;
-				for (i = FirstVisibleColumn; i < VisibleColumnCount; i++)
+				for (i = FirstVisibleColumn; i < FirstVisibleColumn + VisibleColumnCount; i++)
 				{
 					oResizeColumn.Invoke(this, new object[] { i });
 				}
