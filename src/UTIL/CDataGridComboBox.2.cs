@@ -29,15 +29,15 @@ namespace BRATEZA.UTIL
 		#region Functions to get Value & Display Texts...
 		/// <summary>
 		/// Selects the item, reads it, then restores the old index. BeginUpdate stops redrawing,
-		/// but selection-change events still fire. On error a message box is shown and an empty
-		/// string is returned.
+		/// but selection-change events still fire. On error a message box is shown, the old index
+		/// restored and an empty string returned.
 		/// </summary>
 		public string GetValueText(int iIndex)
 		{
 			string	sValue = string.Empty;
 			int		iOldSelIndex = -1;
 
-			if (iIndex < 0 && iIndex >= Items.Count)
+			if (iIndex < 0 || iIndex >= Items.Count)
 			{
 				throw (new IndexOutOfRangeException("Invalid index."));
 			}
@@ -55,6 +55,7 @@ namespace BRATEZA.UTIL
 			}
 			catch (Exception oEx)
 			{
+				SelectedIndex = iOldSelIndex;
 				MessageBox.Show(oEx.ToString());
 			}
 			finally
@@ -69,7 +70,7 @@ namespace BRATEZA.UTIL
 			string	sValue = string.Empty;
 			int		iOldSelIndex = -1;
 
-			if (iIndex < 0 && iIndex >= Items.Count)
+			if (iIndex < 0 || iIndex >= Items.Count)
 			{
 				throw (new IndexOutOfRangeException("Invalid index."));
 			}
@@ -119,6 +120,7 @@ namespace BRATEZA.UTIL
 			}
 			catch (Exception oEx)
 			{
+				SelectedIndex = iOldSelIndex;
 				MessageBox.Show(oEx.ToString());
 			}
 			finally

@@ -43,6 +43,7 @@ namespace BRATEZA.UTIL
             }
             catch (Exception ex)
             {
+                this.SelectedIndex = iSelectedIndex;
                 MessageBox.Show(ex.ToString());
             }
             finally
@@ -86,7 +87,7 @@ namespace BRATEZA.UTIL
 
         /// <summary>
         /// Finds the item by setting SelectedValue to the value's text, so the bound values must
-        /// match that text.
+        /// match that text. On error the selection is restored and an empty string returned.
         /// </summary>
         public string GetDisplayText(object value)
         {
@@ -104,6 +105,7 @@ namespace BRATEZA.UTIL
             }
             catch (Exception ex)
             {
+                this.SelectedIndex = iSelectedIndex;
                 MessageBox.Show(ex.ToString());
             }
             finally
