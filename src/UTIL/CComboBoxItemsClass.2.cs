@@ -61,10 +61,16 @@ namespace BRATEZA.UTIL
 
 				/// <summary>
 				/// Compares by SaveObject only, choosing the rule from the left operand's type; a
-				/// null operand or null SaveObject on the left throws.
+				/// null operand or null SaveObject equals only null.
 				/// </summary>
 				public static bool    operator    ==(CComboBoxItemsClass oValue1, CComboBoxItemsClass oValue2)
 				{
+            // A null item, or a null SaveObject, equals only another null.
+            if ((object)oValue1 == null || (object)oValue2 == null)
+                return (object)oValue1 == (object)oValue2;
+            if (oValue1.SaveObject == null || oValue2.SaveObject == null)
+                return oValue1.SaveObject == oValue2.SaveObject;
+
             if (oValue1.SaveObject is string)
             {
                 // Strings match by text, so a right value of 5 equals a left "5".
@@ -106,6 +112,12 @@ namespace BRATEZA.UTIL
 				/// </summary>
 				public static bool    operator    !=(CComboBoxItemsClass oValue1, CComboBoxItemsClass oValue2)
 				{
+            // A null item, or a null SaveObject, equals only another null.
+            if ((object)oValue1 == null || (object)oValue2 == null)
+                return (object)oValue1 != (object)oValue2;
+            if (oValue1.SaveObject == null || oValue2.SaveObject == null)
+                return oValue1.SaveObject != oValue2.SaveObject;
+
             if (oValue1.SaveObject is string)
             {
                 if (oValue1.SaveObject.ToString().Equals(oValue2.SaveObject.ToString()))

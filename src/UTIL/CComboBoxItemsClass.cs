@@ -53,12 +53,23 @@ namespace BRATEZA.UTIL
         /// <summary>
         /// Equality looks only at SaveObject, and the type of the left operand's SaveObject picks
         /// the rule. Strings compare by text. Ints compare by parsing both sides' text, so int 5
-        /// and string "5" are equal. Anything else uses Equals.
+        /// and string "5" are equal. Anything else uses Equals. A null item or SaveObject equals
+        /// only null.
         /// </summary>
         public static bool operator ==(
             CComboBoxItemsClass oValue1,
             CComboBoxItemsClass oValue2)
         {
+            // A null item, or a null SaveObject, equals only another null.
+            if ((object)oValue1 == null || (object)oValue2 == null)
+            {
+                return (object)oValue1 == (object)oValue2;
+            }
+            if (oValue1.SaveObject == null || oValue2.SaveObject == null)
+            {
+                return oValue1.SaveObject == oValue2.SaveObject;
+            }
+
             if (oValue1.SaveObject is String)
             {
                 if (oValue1.SaveObject.ToString().Equals(oValue2.SaveObject.ToString()))
@@ -111,6 +122,16 @@ namespace BRATEZA.UTIL
             CComboBoxItemsClass oValue1,
             CComboBoxItemsClass oValue2)
         {
+            // A null item, or a null SaveObject, equals only another null.
+            if ((object)oValue1 == null || (object)oValue2 == null)
+            {
+                return (object)oValue1 != (object)oValue2;
+            }
+            if (oValue1.SaveObject == null || oValue2.SaveObject == null)
+            {
+                return oValue1.SaveObject != oValue2.SaveObject;
+            }
+
             if (oValue1.SaveObject is String)
             {
                 if (oValue1.SaveObject.ToString().Equals(oValue2.SaveObject.ToString()))

@@ -102,6 +102,19 @@ namespace BRATEZA.UTIL.Tests
         }
 
         [Fact]
+        public void NullItemsAndSaveObjectsEqualOnlyNull()
+        {
+            CComboBoxItemsClass oItem = new CComboBoxItemsClass("a", "S1");
+            CComboBoxItemsClass oNoValue = new CComboBoxItemsClass("b", null);
+
+            Assert.False(oItem == null);
+            Assert.True(null != oItem);
+            Assert.False(oItem == oNoValue);
+            Assert.True(oNoValue != oItem);
+            Assert.True(oNoValue == new CComboBoxItemsClass("c", null));
+        }
+
+        [Fact]
         public void UnparsableRightValueShowsTheErrorAndCountsAsUnequal()
         {
             CComboBoxItemsClass oLeft = new CComboBoxItemsClass("a", 5);
