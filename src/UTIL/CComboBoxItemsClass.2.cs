@@ -136,9 +136,9 @@ namespace BRATEZA.UTIL
                 }
                 catch (Exception e)
                 {
-                    // Returns false here too, so after a parse failure both == and != give false.
+                    // A parse failure counts as unequal here too.
                     CMessageBox.Show(e.Message);
-                    return false;
+                    return true;
                 }
 						}
 						else
