@@ -57,6 +57,7 @@ namespace BRATEZA.UTIL
 						iMaxWidth = iTempMaxWidth;
 					}
 				}
+				oGraphics.Dispose();
             
 				// The cap applies only when MaximumWidth is positive, and -1 means none. A widest
 				// item of 300 with MaximumWidth 200 gives 200.

@@ -98,6 +98,7 @@ namespace BRATEZA.UTIL
                         iNewWidth = iWidth;
                     }
                 }
+                g.Dispose();
 
                 // The cap applies only when MaximumWidth is positive. It can also bring the width
                 // below the width the list had before.
