@@ -960,13 +960,14 @@ namespace BRATEZA.UTIL
       if (OwnerForm != null)
       {
         // If the parent form is set, the messagebox will center itself in the parent form
+        WindowPointer = OwnerForm;
         ResizeForm();
-        return ShowDialog((IWin32Window)OwnerForm);
+        return ShowDialog(m_oIWin32Window);
       }
       else
       {
         ResizeForm();
-        return ShowDialog();
+        return ShowDialog(m_oIWin32Window);
       }
     }
     
@@ -1352,8 +1353,8 @@ namespace BRATEZA.UTIL
         OwnerForm = null;
       }
 
-      // Centering follows WindowPointer, not OwnerForm. The static Show methods always set
-      // WindowPointer to null and so center on the screen.
+      // Centering follows WindowPointer, which ShowMessageBox sets to OwnerForm when one is given.
+      // Otherwise the static Show methods set WindowPointer to null and so center on the screen.
       if (m_oIWin32Window == null)
       {
         CenterToScreen();
