@@ -710,6 +710,8 @@ namespace BRATEZA.UTIL
 
       }
 
+      g.Dispose();
+
       // Use at least two lines
       if (iLines <= 1)
       {
