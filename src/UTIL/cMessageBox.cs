@@ -946,6 +946,11 @@ namespace BRATEZA.UTIL
           "Common.BRATEZAResources", Assembly.GetExecutingAssembly());
         m_oResources = null;
       }
+
+      if (oRegistryKey != null)
+      {
+        oRegistryKey.Close();
+      }
     }
     
     
