@@ -1040,7 +1040,9 @@ namespace BRATEZA.UTIL
       oMessageBox.ChoseButtons(MessageBoxButtons.OK);
       // Setting null also switches StartPosition to CenterScreen, replacing the designer value.
       oMessageBox.WindowPointer = null;
-      return oMessageBox.ShowMessageBox(sText);
+      DialogResult oResult = oMessageBox.ShowMessageBox(sText);
+      oMessageBox.Dispose();
+      return oResult;
     }
     
     /// <summary>
@@ -1054,7 +1056,9 @@ namespace BRATEZA.UTIL
       CMessageBox oMessageBox = new CMessageBox();
       oMessageBox.ChoseButtons(MessageBoxButtons.OK);
       oMessageBox.WindowPointer = null;
-      return oMessageBox.ShowMessageBox(sText, sCaption);
+      DialogResult oResult = oMessageBox.ShowMessageBox(sText, sCaption);
+      oMessageBox.Dispose();
+      return oResult;
     }
     
     /// <summary>
@@ -1069,7 +1073,9 @@ namespace BRATEZA.UTIL
       CMessageBox oMessageBox = new CMessageBox();
       oMessageBox.ChoseButtons(oButtons);
       oMessageBox.WindowPointer = null;
-      return oMessageBox.ShowMessageBox(sText, sCaption);
+      DialogResult oResult = oMessageBox.ShowMessageBox(sText, sCaption);
+      oMessageBox.Dispose();
+      return oResult;
     }
     
     /// <summary>
@@ -1089,7 +1095,9 @@ namespace BRATEZA.UTIL
       oMessageBox.m_oMessageBoxIcon = oIcon;
       oMessageBox.ChoseButtons(oButtons);
       oMessageBox.WindowPointer = null;
-      return oMessageBox.ShowMessageBox(sText, sCaption);
+      DialogResult oResult = oMessageBox.ShowMessageBox(sText, sCaption);
+      oMessageBox.Dispose();
+      return oResult;
     }
     
     /// <summary>
@@ -1108,7 +1116,9 @@ namespace BRATEZA.UTIL
       oMessageBox.m_oMessageBoxIcon = oIcon;
       oMessageBox.ChoseButtons(oButtons);
       oMessageBox.WindowPointer = null;
-      return oMessageBox.ShowMessageBox(sText, sCaption, oMessageBoxDefaultButton);
+      DialogResult oResult = oMessageBox.ShowMessageBox(sText, sCaption, oMessageBoxDefaultButton);
+      oMessageBox.Dispose();
+      return oResult;
     }
     
     /// <summary>
@@ -1128,7 +1138,9 @@ namespace BRATEZA.UTIL
       oMessageBox.m_oMessageBoxIcon = oIcon;
       oMessageBox.ChoseButtons(oButtons);
       oMessageBox.WindowPointer = null;
-      return oMessageBox.ShowMessageBox(sText, sCaption, oMessageBoxDefaultButton, oMessageBoxDefaultOptions);
+      DialogResult oResult = oMessageBox.ShowMessageBox(sText, sCaption, oMessageBoxDefaultButton, oMessageBoxDefaultOptions);
+      oMessageBox.Dispose();
+      return oResult;
     }
 
     #endregion Public methods
