@@ -108,7 +108,7 @@ namespace BRATEZA.UTIL
 			if (this.m_oColumnControl != null)
 			{
 				// The editor shows the cell's text, and Commit writes it back.
-				this.m_oColumnControl.Text = (string)this.GetColumnValueAtRow(oSource, iRowNum);
+				this.m_oColumnControl.Text = this.GetColumnValueAtRow(oSource, iRowNum).ToString();
 				this.m_bIsEditing = true;
 
 				// Each time editing starts, the editor is re-parented to the grid and laid over

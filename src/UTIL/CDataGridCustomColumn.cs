@@ -112,9 +112,8 @@ namespace BRATEZA.UTIL
 		}
 
 		/// <summary>
-		/// The cell value is cast to String, so this column must be bound to a string field. The
-		/// hosted control shows it, is placed over the cell and given focus, and Commit writes its
-		/// text back.
+		/// The hosted control shows the cell value's text, empty for a cell without a value, is
+		/// placed over the cell and given focus, and Commit writes its text back.
 		/// </summary>
 		protected override void Edit(CurrencyManager oSource, int iRowNum,
 			Rectangle oBounds, bool bReadOnly, string sInstantText, bool bCellIsVisible)
@@ -122,7 +121,7 @@ namespace BRATEZA.UTIL
 			// Reset the current editing field
 			if (m_oColumnControl != null)
 			{
-				String sText = (String)GetColumnValueAtRow(oSource, iRowNum);
+				String sText = GetColumnValueAtRow(oSource, iRowNum).ToString();
 				m_oColumnControl.Text = sText;
 				m_bIsEditing = true;
 				m_oColumnControl.Parent = DataGridTableStyle.DataGrid;

@@ -61,6 +61,11 @@ namespace BRATEZA.UTIL.Tests
             m_oGrid.CurrentCell = new DataGridCell(1, 0);
 
             Assert.Equal("edited", m_oTable.Rows[0]["Name"]);
+
+            // A cell without a value opens the editor empty.
+            m_oTable.Rows.Add(DBNull.Value, 0);
+            m_oGrid.CurrentCell = new DataGridCell(3, 0);
+            Assert.Equal("", m_oEditor.Text);
         }
 
         [Fact]
