@@ -427,20 +427,18 @@ namespace BRATEZA.UTIL
 			byte[]		 byRecvd = new Byte[iNumBytes];
 			byte		 byRecByte ;
 			Int32		iBytesRead = 0 ;
-			DateTime	lastCharTime = DateTime.Now;
+			DateTime	deadlineTime = DateTime.Now;
 			DateTime	presentTime;
 			int			i = 0 ;
-			int			iChecks = 0;
 
-			lastCharTime = lastCharTime.AddSeconds(iReadTimeout);
+			deadlineTime = deadlineTime.AddSeconds(iReadTimeout);
 			
 			if (hCommPortHandle != INVALID_HANDLE_VALUE)
 			{
 				do
 				{
-					iChecks++;
 					presentTime = DateTime.Now;
-					if(lastCharTime > presentTime)
+					if(deadlineTime > presentTime)
 					{
 						iBytesRead = -1;
 						byRecByte = 0;
@@ -453,8 +451,8 @@ namespace BRATEZA.UTIL
 						{
 							byRecvd[i] = byRecByte;
 							i++;
-							lastCharTime = DateTime.Now;
-							lastCharTime = lastCharTime.AddSeconds(iReadTimeout);
+							deadlineTime = DateTime.Now;
+							deadlineTime = deadlineTime.AddSeconds(iReadTimeout);
 
 							if (i == iNumBytes)
 							{

@@ -401,19 +401,16 @@ namespace BRATEZA.UTIL
 			// Set the default time for reading to be 30 seconds. 
 			// Blocking forever is not a good idea as it may end up 
 			// waiting forever for some bytes.
-			DateTime dtNow = DateTime.Now;
-			dtNow = dtNow.AddSeconds(iReadTimeout);
-			DateTime dtNow1;
-
-			int iReadByFour = 0;
+			DateTime dtDeadline = DateTime.Now;
+			dtDeadline = dtDeadline.AddSeconds(iReadTimeout);
+			DateTime dtNow;
 
 			if (hCommPortHandle != INVALID_HANDLE_VALUE)
 			{
 				do
 				{
-					iReadByFour++;
-					dtNow1 = DateTime.Now;
-					if (dtNow > dtNow1)
+					dtNow = DateTime.Now;
+					if (dtDeadline > dtNow)
 					{
 						// read one at a time
 						iBytesRead = (-1);
@@ -431,8 +428,8 @@ namespace BRATEZA.UTIL
 							i++;
 
 							// extend the timeout if you are still reading.
-							dtNow = DateTime.Now;
-							dtNow = dtNow.AddSeconds(iReadTimeout);
+							dtDeadline = DateTime.Now;
+							dtDeadline = dtDeadline.AddSeconds(iReadTimeout);
 
 							// check for end of buffer
 							if (i == iNumBytes)
