@@ -84,7 +84,6 @@ namespace BRATEZA.UTIL
 				int i = 0;
 				MethodInfo oResizeColumn = GetBaseType(null).GetMethod("ColAutoResize",
 					BindingFlags.NonPublic | BindingFlags.Instance);
-				i = FirstVisibleColumn;
 				for (i = FirstVisibleColumn; i < FirstVisibleColumn + VisibleColumnCount; i++)
 				{
 					oResizeColumn.Invoke(this, new object[] { i });
