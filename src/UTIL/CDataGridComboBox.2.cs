@@ -136,7 +136,7 @@ namespace BRATEZA.UTIL
 		/// </summary>
 		public string[] GetDisplayText()
 		{
-			string[]	sValue = new string[Items.Count];
+			string[]	saValue = new string[Items.Count];
 			int			iOldSelIndex = -1;
 			int			i = 0;
 
@@ -149,7 +149,7 @@ namespace BRATEZA.UTIL
 				for (i=0;i<Items.Count;i++)
 				{
 					SelectedIndex = i;
-					sValue[i] = SelectedItem.ToString();
+					saValue[i] = SelectedItem.ToString();
 				}
 
 				SelectedIndex = iOldSelIndex;
@@ -163,7 +163,7 @@ namespace BRATEZA.UTIL
 				EndUpdate();
 			}
 
-			return sValue;
+			return saValue;
 		}
 
 		#endregion

@@ -44,13 +44,13 @@ namespace BRATEZA.UTIL
 				int iVertScrollBarWidth = (this.Items.Count > this.MaxDropDownItems)
 					? SystemInformation.VerticalScrollBarWidth : 0;
 
-				string iItemText = null;
+				string sItemText = null;
 
 				for (iCounter=0;iCounter<this.Items.Count;iCounter++)
 				{
-					iItemText = this.Items[iCounter].ToString();
+					sItemText = this.Items[iCounter].ToString();
 
-					iTempMaxWidth = (int)oGraphics.MeasureString(iItemText, oFont).Width + iVertScrollBarWidth;
+					iTempMaxWidth = (int)oGraphics.MeasureString(sItemText, oFont).Width + iVertScrollBarWidth;
 				
 					if (iTempMaxWidth > iMaxWidth)
 					{
