@@ -803,8 +803,7 @@ namespace BRATEZA.UTIL
       // as the neutral resource file, located in the language named sub directory such as DE
       string sLanguageDirectoryName;
       string sLanguageFileName;
-      string sString = null;
-      string sLanguageDLL;
+      string sLanguageFile;
 
       // Parse the string for the directory name
       sLanguageDirectoryName = System.IO.Path.GetDirectoryName(sNeutralFile);
@@ -813,24 +812,23 @@ namespace BRATEZA.UTIL
       sLanguageFileName = System.IO.Path.GetFileName(sNeutralFile);
 
       // Create a language specific file name
-      sLanguageDLL = sLanguageDirectoryName;
+      sLanguageFile = sLanguageDirectoryName;
       // For a file in a drive root, GetDirectoryName already ends with a separator, so none is
       // added.
-      if (!sLanguageDLL.EndsWith("\\"))
-        sLanguageDLL += "\\";
+      if (!sLanguageFile.EndsWith("\\"))
+        sLanguageFile += "\\";
       // Example: a neutral file C:\res\msg.resx under culture de-DE resolves to
       // C:\res\DE-DE\msg.resx. The sub directory uses the full upper-cased culture name, not just
       // the language part.
-      sLanguageDLL += sLanguageDirectory + "\\" + sLanguageFileName;
+      sLanguageFile += sLanguageDirectory + "\\" + sLanguageFileName;
 
       // Check to see if this file exists
-      sString = sLanguageDLL;
-      if ((sString != null) && (System.IO.File.Exists(sString)))
+      if ((sLanguageFile != null) && (System.IO.File.Exists(sLanguageFile)))
       {
         // Read from resource directory
         try
         {
-          ResXResourceReader oResourceReader = new ResXResourceReader(sString);
+          ResXResourceReader oResourceReader = new ResXResourceReader(sLanguageFile);
           IDictionaryEnumerator oResourceEnumerator = oResourceReader.GetEnumerator();
           oResourceEnumerator.Reset();
 
