@@ -592,7 +592,7 @@ namespace BRATEZA.UTIL
       int iHeight = 15;
       int TOP_EDGE_BUFFER1 = 8;
       int BUTTON_EDGE_BUFFER = 8;
-      int BOTTOM_EDGE_BUFFER = 16;
+      int RIGHT_EDGE_BUFFER = 16;
       int iDeltaWidth;
       int iDeltaHeight;
       float fWidth;
@@ -737,7 +737,7 @@ namespace BRATEZA.UTIL
 
       // Set buttons for the MessageBox
       m_oCmdButton1.Location = new System.Drawing.Point(
-        Size.Width - BOTTOM_EDGE_BUFFER - m_oCmdButton1.Width,
+        Size.Width - RIGHT_EDGE_BUFFER - m_oCmdButton1.Width,
         m_oGroupBox.Size.Height + TOP_EDGE_BUFFER1);
 
       m_oCmdButton2.Location = new System.Drawing.Point(
