@@ -729,7 +729,7 @@ namespace BRATEZA.UTIL
       // Example: three lines with a tallest line height of 15 and a width of 400 give a 420 by 45
       // label and a 436 by 69 group box. The form is larger than that by the margins taken above.
       fWidth = iWidth + 20;
-      fHeight = (float)iLines * (float)iHeight;
+      fHeight = iLines * iHeight;
       m_oLabel.Size = new System.Drawing.Size((int)fWidth, (int)(fHeight));
       m_oGroupBox.Size = new System.Drawing.Size((int)fWidth + 16, (int)fHeight + 24);
       Size = new System.Drawing.Size(
@@ -1200,20 +1200,20 @@ namespace BRATEZA.UTIL
                 m_oCmdButton3.TabIndex = 0;
                 m_oCmdButton2.TabIndex = 1;
                 m_oCmdButton1.TabIndex = 2;
-                AcceptButton = (IButtonControl)m_oCmdButton3;
+                AcceptButton = m_oCmdButton3;
                 m_oCmdButton3.Focus();
               }
               else if (m_oCmdButton2.Enabled)
               {
                 m_oCmdButton2.TabIndex = 0;
                 m_oCmdButton1.TabIndex = 1;
-                AcceptButton = (IButtonControl)m_oCmdButton2;
+                AcceptButton = m_oCmdButton2;
                 m_oCmdButton2.Focus();
               }
               else if (m_oCmdButton1.Enabled)
               {
                 m_oCmdButton1.TabIndex = 0;
-                AcceptButton = (IButtonControl)m_oCmdButton1;
+                AcceptButton = m_oCmdButton1;
                 m_oCmdButton1.Focus();
               }
               break;
@@ -1229,14 +1229,14 @@ namespace BRATEZA.UTIL
                 m_oCmdButton3.TabIndex = 2;
                 m_oCmdButton2.TabIndex = 0;
                 m_oCmdButton1.TabIndex = 1;
-                AcceptButton = (IButtonControl)m_oCmdButton2;
+                AcceptButton = m_oCmdButton2;
                 m_oCmdButton2.Focus();
               }
               else if (m_oCmdButton2.Enabled)
               {
                 m_oCmdButton2.TabIndex = 1;
                 m_oCmdButton1.TabIndex = 0;
-                AcceptButton = (IButtonControl)m_oCmdButton1;
+                AcceptButton = m_oCmdButton1;
                 m_oCmdButton1.Focus();
               }
               break;
@@ -1246,7 +1246,7 @@ namespace BRATEZA.UTIL
             {
               // Button3 always selects the rightmost button, even when fewer than three buttons
               // are shown.
-              AcceptButton = (IButtonControl)m_oCmdButton1;
+              AcceptButton = m_oCmdButton1;
               m_oCmdButton1.TabIndex = 0;
               m_oCmdButton1.Focus();
 
@@ -1299,7 +1299,7 @@ namespace BRATEZA.UTIL
           m_oCmdButton1.TabIndex = iButton;
           if (!bFocusSet)
           {
-            AcceptButton = (IButtonControl)m_oCmdButton1;
+            AcceptButton = m_oCmdButton1;
             m_oCmdButton1.Focus();
             bFocusSet = true;
           }
@@ -1314,25 +1314,25 @@ namespace BRATEZA.UTIL
         (!m_oCmdButton3.Enabled))
       {
         // Handle the OK only button case by setting the cancel and accept button.
-        CancelButton = (IButtonControl)m_oCmdButton1;
+        CancelButton = m_oCmdButton1;
         // A single button serves as both the accept and the cancel button. Otherwise the button
         // carrying Cancel becomes the cancel button, and YesNo gets none.
-        AcceptButton = (IButtonControl)m_oCmdButton1;
+        AcceptButton = m_oCmdButton1;
       }
       else if (m_oButton1Type == DialogResult.Cancel)
       {
         // First button is the cancel button
-        CancelButton = (IButtonControl)m_oCmdButton1;
+        CancelButton = m_oCmdButton1;
       }
       else if (m_oButton2Type == DialogResult.Cancel)
       {
         // Second button is the cancel button
-        CancelButton = (IButtonControl)m_oCmdButton2;
+        CancelButton = m_oCmdButton2;
       }
       else if (m_oButton3Type == DialogResult.Cancel)
       {
         // Third button is the cancel button
-        CancelButton = (IButtonControl)m_oCmdButton3;
+        CancelButton = m_oCmdButton3;
       }
 
       // If message box default options are chosen, set the parameters for the option
