@@ -27,7 +27,7 @@ namespace BRATEZA.UTIL
     This class also allows for alternate resource files to be used to replace the button text. The resource file
     is specified in the registry key:
 
-    HKEY_LOCAL_MACHINE\Software\Ixdalin\VALMEMEX\Setup:MessageBoxResource="mypath/sBRATEZAMessageBoxResource.dll"
+    HKEY_LOCAL_MACHINE\Software\Ixdalin\VALMEMEX\Setup:MessageBoxResource="mypath/sBRATEZAMessageBoxResource.resx"
 
     Language specific resources are read from a sub directory of the resource file's directory that is named
     after the current UI culture, such as DE.
@@ -864,7 +864,7 @@ namespace BRATEZA.UTIL
    
     /// <summary>
     /// This method is the workhorse method of this class that reads the registry key:
-    /// HKEY_LOCAL_MACHINE\Software\Ixdalin\VALMEMEX\Setup:MessageBoxResource="mypath/sBRATEZAMessageBoxResource.dll"
+    /// HKEY_LOCAL_MACHINE\Software\Ixdalin\VALMEMEX\Setup:MessageBoxResource="mypath/sBRATEZAMessageBoxResource.resx"
     /// and then reads the resource based on the language of the culture.
     /// If the class is set to English only language mode or if the resource path is to the .net embedded
     /// resource then don't read language specific resources.
