@@ -11,8 +11,6 @@ namespace BRATEZA.UTIL.Tests
         private const int O_RDWR = 2;
         private const int O_NOCTTY = 0x100;
         private const short POLLIN = 1;
-        public const uint CSIZE = 0x30;
-        public const uint CS7 = 0x20;
         public const uint CSTOPB = 0x40;
         public const uint B9600 = 13;
 
