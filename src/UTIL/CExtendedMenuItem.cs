@@ -11,7 +11,7 @@ namespace BRATEZA.UTIL
      *              more than the normal MenuItem control is storing a "tag". Nothing
      *              fancy is going on here.
     **/
-    public class CExtendedMenuItem : global::System.Windows.Forms.MenuItem
+    public class CExtendedMenuItem : System.Windows.Forms.MenuItem
     {
         private object m_oTag;
         private string m_sModifier;
