@@ -42,12 +42,8 @@ namespace BRATEZA.UTIL
     private System.Windows.Forms.Label m_oLabel;
     private System.Windows.Forms.PictureBox m_oPictureBox;
     private System.Windows.Forms.GroupBox m_oGroupBox;
-    /// <summary>
-    /// Despite the names, these limits are compared with MeasureString widths of the label lines,
-    /// not with character counts.
-    /// </summary>
-    private int m_iMaximumCharactersPerLine = 400;
-    private int m_iMinimumCharactersPerLine = 100;
+    private int m_iMaximumLineWidth = 400;
+    private int m_iMinimumLineWidth = 100;
     private System.Windows.Forms.MessageBoxIcon m_oMessageBoxIcon;
     private int m_iMessageBoxIconNumber;
     private System.Windows.Forms.IWin32Window m_oIWin32Window;
@@ -658,7 +654,7 @@ namespace BRATEZA.UTIL
       {
         // The lowered minimum belongs to this instance only; with three buttons it stays at 100.
         // Each static Show creates a fresh instance, so the lowered value does not carry over.
-        m_iMinimumCharactersPerLine = 20;
+        m_iMinimumLineWidth = 20;
       }
 
       // if this is the OK and Cancel button then reduce the minimum text size
@@ -666,7 +662,7 @@ namespace BRATEZA.UTIL
         (m_oCmdButton2.Enabled) &&
         (!m_oCmdButton3.Enabled))
       {
-        m_iMinimumCharactersPerLine = 30;
+        m_iMinimumLineWidth = 30;
       }
 
       // Count the number of label lines
@@ -674,38 +670,38 @@ namespace BRATEZA.UTIL
       iLines = sLabelLines.Length;
       for (iIndex = 0; iIndex < sLabelLines.Length; iIndex++)
       {
-        int iMeasureWidthSting = (int)g.MeasureString(sLabelLines[iIndex], drawFont).Width;
-        int iMeasureHeightString = (int)g.MeasureString(sLabelLines[iIndex], drawFont).Height;
+        int iMeasuredWidth = (int)g.MeasureString(sLabelLines[iIndex], drawFont).Width;
+        int iMeasuredHeight = (int)g.MeasureString(sLabelLines[iIndex], drawFont).Height;
 
         //try to find the maximum height of a line
-        if (iMeasureHeightString > iHeight)
-          iHeight = iMeasureHeightString;
+        if (iMeasuredHeight > iHeight)
+          iHeight = iMeasuredHeight;
 
         // try to find the maximum width of the lines paying attention to minimums and maximums
-        if (iMeasureWidthSting > iWidth)
+        if (iMeasuredWidth > iWidth)
         {
-          iWidth = iMeasureWidthSting;
+          iWidth = iMeasuredWidth;
           // The minimum is applied only when a line sets a new widest value, so it widens narrow
           // messages but never shrinks wider ones.
-          if (iWidth < m_iMinimumCharactersPerLine)
+          if (iWidth < m_iMinimumLineWidth)
           {
-            iWidth = m_iMinimumCharactersPerLine;
+            iWidth = m_iMinimumLineWidth;
           }
 
         }
 
         // If the label width exceeds the maximum label width increase the number of lines by chopping up the label at specified edge
-        if (iMeasureWidthSting > m_iMaximumCharactersPerLine)
+        if (iMeasuredWidth > m_iMaximumLineWidth)
         {
           // Each full maximum width removed adds one wrapped line. A line measuring 950 against
           // the maximum of 400 goes 950, 550, 150, which adds two lines, and the width is capped
           // at 400.
-          while (iMeasureWidthSting > m_iMaximumCharactersPerLine)
+          while (iMeasuredWidth > m_iMaximumLineWidth)
           {
-            iMeasureWidthSting -= m_iMaximumCharactersPerLine;
+            iMeasuredWidth -= m_iMaximumLineWidth;
             iLines = iLines + 1;
           }
-          iWidth = m_iMaximumCharactersPerLine;
+          iWidth = m_iMaximumLineWidth;
         }
 
       }
