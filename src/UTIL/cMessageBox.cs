@@ -962,14 +962,9 @@ namespace BRATEZA.UTIL
       {
         // If the parent form is set, the messagebox will center itself in the parent form
         WindowPointer = OwnerForm;
-        ResizeForm();
-        return ShowDialog(m_oIWin32Window);
       }
-      else
-      {
-        ResizeForm();
-        return ShowDialog(m_oIWin32Window);
-      }
+      ResizeForm();
+      return ShowDialog(m_oIWin32Window);
     }
     
     /// <summary>
